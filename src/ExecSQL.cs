@@ -12,7 +12,7 @@ namespace ExecSQL
 	public class ExecSQL : Form
 	{
 		DBConnection _conn;
-		private string connectionString = "";
+		private string connectionString = ConfigurationManager.ConnectionStrings["ExecSQL"].ConnectionString;
 		private System.ComponentModel.IContainer components = null;
 
 		public ExecSQL() { this.InitializeComponent(); }

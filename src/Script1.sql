@@ -1,0 +1,2 @@
+CREATE TABLE Item (Name TEXT);
+INSERT INTO Item VALUES ('First');
